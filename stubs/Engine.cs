@@ -45,7 +45,9 @@ namespace UnityEngine
     /// <summary>Unity's reset between runs: no objects, time at zero, no quit asked.</summary>
     public static void reset()
     {
-      objects.Clear(); destroys.Clear(); invokes.Clear(); routines.Clear();
+      foreach (GameObject g in objects.ToList())
+        kill(g);
+      destroys.Clear(); invokes.Clear(); routines.Clear();
       pendingScene = null; sceneName = null;
       Time.time = 0; Time.timeScale = 1; AudioListener.pause = false; Application.quitRequested = false;
       Input.touches.Clear(); Input.keys.Clear();

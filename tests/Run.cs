@@ -1,0 +1,32 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>Starts the host on a fresh prefs file and reads what a player would see.</summary>
+static class Run
+{
+  public static string prefs;
+
+  /// <summary>The first launch, then the main menu; extra prefs lines (key, tab, value) go in first.</summary>
+  public static void start(params string[] prefsLines)
+  {
+    prefs = Path.GetTempFileName();
+    File.WriteAllLines(prefs, prefsLines);
+    Random.InitState(7);
+    Host.start(prefs);
+    Host.execute("wait 2.1");
+  }
+
+  public static void cmd(params string[] lines)
+  {
+    foreach (string l in lines)
+      Host.execute(l);
+  }
+
+  public static string text(string name) => Engine.active<Text>().First(t => t.name == name).text;
+
+  public static bool shows(string name) => Engine.active<Text>().Any(t => t.name == name);
+
+  public static T one<T>() => Engine.active<T>().First();
+}
