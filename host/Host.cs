@@ -85,9 +85,9 @@ public static class Host
     {
       Console.WriteLine("error: " + e.InnerException);
     }
+    // The click's frame ends (a scene asked for loads) and the next frame runs.
     Engine.endFrame();
-    if (Application.quitRequested)
-      Console.WriteLine("quit asked");
+    frame();
   }
 
   static void show()
