@@ -62,9 +62,7 @@ public class RoadManager : MonoBehaviour
     int rn = Random.Range(0, roadList.Length);
     GameObject r = (GameObject)Instantiate(roadList[rn], startPos, Quaternion.identity);
     r.GetComponent<Road>().startPos = startPos;
-    // The x and y of startPos are added twice and z becomes 2*startZ+560, so endPos is not
-    // startZ+560 once startZ is nonzero. Example: startZ 560 gives end z 1680.
-    r.GetComponent<Road>().endPos = startPos + new Vector3(startPos.x, startPos.y, startPos.z + roadLength);
+    r.GetComponent<Road>().endPos = startPos + new Vector3(0, 0, roadLength);
 
     // Segments are 560 long, so the next segment starts where this one is meant to end.
     startZ += roadLength;
