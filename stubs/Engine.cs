@@ -16,7 +16,6 @@ namespace UnityEngine
     public static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
     public static string sceneName { get; private set; }
     public static int frameCount { get; private set; }
-    public static int errors { get; private set; }
     public static event Action<string> sceneLoaded;
 
     internal static List<GameObject> objects = new List<GameObject>();
@@ -175,7 +174,6 @@ namespace UnityEngine
       }
       catch (TargetInvocationException e)
       {
-        errors++;
         Console.Error.WriteLine($"error in {t.Name}.{message}: {e.InnerException}");
       }
     }

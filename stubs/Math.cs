@@ -11,7 +11,6 @@ namespace UnityEngine
     public static Vector2 zero => new Vector2(0, 0);
     public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
     public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-    public override string ToString() => $"({x:0.0}, {y:0.0})";
   }
 
   public struct Vector3
@@ -20,7 +19,6 @@ namespace UnityEngine
     public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
     public static Vector3 zero => new Vector3(0, 0, 0);
     public static Vector3 one => new Vector3(1, 1, 1);
-    public static Vector3 up => new Vector3(0, 1, 0);
     public static Vector3 forward => new Vector3(0, 0, 1);
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
@@ -42,7 +40,6 @@ namespace UnityEngine
       float m = d.magnitude;
       return m <= maxDelta || m == 0 ? target : cur + d / m * maxDelta;
     }
-    public override string ToString() => $"({x:0.0}, {y:0.0}, {z:0.0})";
   }
 
   public struct Quaternion

@@ -58,7 +58,6 @@ namespace UnityEngine
   public class Collision
   {
     public GameObject gameObject;
-    public Collider collider;
   }
 
   public static class Physics
@@ -113,8 +112,8 @@ namespace UnityEngine
         }
         else
         {
-          Engine.sendAll(a.gameObject, "OnCollisionEnter", new Collision { gameObject = c.gameObject, collider = c });
-          Engine.sendAll(c.gameObject, "OnCollisionEnter", new Collision { gameObject = a.gameObject, collider = a });
+          Engine.sendAll(a.gameObject, "OnCollisionEnter", new Collision { gameObject = c.gameObject });
+          Engine.sendAll(c.gameObject, "OnCollisionEnter", new Collision { gameObject = a.gameObject });
         }
       }
     }

@@ -44,9 +44,6 @@ namespace UnityEngine
         g = g.transform.parent.gameObject;
       g.kept = true;
     }
-
-    public static T FindObjectOfType<T>() where T : Object =>
-      Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.comps).OfType<T>().FirstOrDefault();
   }
 
   public sealed class GameObject : Object
@@ -178,7 +175,6 @@ namespace UnityEngine
     internal List<Transform> children = new List<Transform>();
 
     public Transform parent { get => _parent; set => SetParent(value); }
-    public int childCount => children.Count;
     public Transform GetChild(int i) => children[i];
 
     /// <summary>Keeps the local position and rotation, as Instantiate with a parent does.</summary>

@@ -7,13 +7,6 @@ public class PlayTests
   static Player player => PlayerManager.instance.curCharacter;
   static ItemDropManager drops => ItemDropManager.instance;
 
-  /// <summary>Into Play, past the first weapon change, standing at the start with no zombies yet.</summary>
-  public static void play(params string[] prefs)
-  {
-    Run.start(prefs);
-    Run.cmd("click CharacterSelect.gameStart", "wait 1.3");
-  }
-
   static void pick(GameObject item, float ahead = 0)
   {
     Object.Instantiate(item, player.transform.position + new Vector3(0, 0, ahead), Quaternion.identity);
@@ -30,7 +23,7 @@ public class PlayTests
   [Fact]
   public void walkingForwardKillsZombiesAndPicksUpCoins()
   {
-    play();
+    Run.play();
     Run.cmd("click ManHud.leftPadDown", "touch moved 200 300", "wait 15");
     Assert.True(PlayerManager.instance.distance > 50);
     Assert.True(UIManager.instance.commonHud.score > 0);
@@ -42,7 +35,7 @@ public class PlayTests
   [Fact]
   public void pickupsFollowTheirRules()
   {
-    play();
+    Run.play();
     player.health = 70;
     pick(drops.etcItem[0]);
     Assert.Equal(100f, (float)player.health);
@@ -76,7 +69,7 @@ public class PlayTests
   [Fact]
   public void zombiesTakeDamageDieOnceAndBite()
   {
-    play();
+    Run.play();
     player.attackEnable = false;
     Zombie z = zombieAt(30);
     z.takeDamage(new Damage { power = 20 }, z.transform.position, Vector3.forward);
@@ -95,7 +88,7 @@ public class PlayTests
   [Fact]
   public void roadsEndOneLengthOnAndVehicleItemsTakeTheFirstMatch()
   {
-    play();
+    Run.play();
     RoadManager.instance.createRoad();
     Road r = Engine.active<Road>().Last();
     Assert.Equal(560, r.startPos.z);
@@ -111,7 +104,7 @@ public class PlayTests
   [Fact]
   public void grenadeWeaponSwitchAndPause()
   {
-    play();
+    Run.play();
     player.attackEnable = false;
     horde(25);
     Run.cmd("wait 0.3", "click PlayerManager.greande", "wait 2");
@@ -143,7 +136,7 @@ public class PlayTests
   [Fact]
   public void turretHelperAndMissileStrikeKillZombies()
   {
-    play();
+    Run.play();
     player.attackEnable = false;
     foreach (GameObject item in new[] { drops.etcItem[2], drops.etcItem[3], drops.etcItem[1] })
     {

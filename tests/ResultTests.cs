@@ -16,7 +16,7 @@ public class ResultTests
   [Fact]
   public void aBetterScoreIsSavedAndReported()
   {
-    PlayTests.play("curcharac\tsurvivor01", "bestscore\t2");
+    Run.play("curcharac\tsurvivor01", "bestscore\t2");
     UIManager.instance.commonHud.addScore(5);
     die();
     Assert.True(Run.shows("result"));
@@ -29,7 +29,7 @@ public class ResultTests
   [Fact]
   public void continueTakes500CoinsOnceARun()
   {
-    PlayTests.play("curcharac\tsurvivor01", "curvehicle\teastern", "eastern\tyes", "mycoin\t499");
+    Run.play("curcharac\tsurvivor01", "curvehicle\teastern", "eastern\tyes", "mycoin\t499");
     Run.cmd("click ManHud.createCar", "wait 0.1");
     PlayerManager.instance.destroyVehicle();
     Run.cmd("wait 0.1");
@@ -53,7 +53,7 @@ public class ResultTests
   [Fact]
   public void theFreeCoinAdPaysOnceAndTheContinueAdResumes()
   {
-    PlayTests.play("curcharac\tsurvivor01");
+    Run.play("curcharac\tsurvivor01");
     die();
     Run.cmd("click ResultWindow.freeCoin");
     Assert.Equal(100, (int)DataManager.instance.getCurCoin());

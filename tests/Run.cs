@@ -18,6 +18,13 @@ static class Run
     Host.execute("wait 2.1");
   }
 
+  /// <summary>Into Play, past the first weapon change, standing at the start with no zombies yet.</summary>
+  public static void play(params string[] prefs)
+  {
+    start(prefs);
+    cmd("click CharacterSelect.gameStart", "wait 1.3");
+  }
+
   public static void cmd(params string[] lines)
   {
     foreach (string l in lines)

@@ -50,8 +50,10 @@ public class StartTests
     LeaderboardManager.scores.Clear();
     LeaderboardManager.ReportScore("board", 9);
     var output = new StringWriter();
+    TextWriter console = System.Console.Out;
     System.Console.SetOut(output);
     Run.cmd("click CharacterSelect.leaderboard");
+    System.Console.SetOut(console);
     Assert.Contains("board, 9", output.ToString());
     Run.cmd("key Escape");
     Assert.True(Application.quitRequested);

@@ -3,7 +3,7 @@ using Xunit;
 
 public class VehicleTests
 {
-  static void playWithCar() => PlayTests.play("curcharac\tsurvivor01", "curvehicle\teastern", "eastern\tyes");
+  static void playWithCar() => Run.play("curcharac\tsurvivor01", "curvehicle\teastern", "eastern\tyes");
 
   static Zombie zombieAhead(float z)
   {
