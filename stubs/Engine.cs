@@ -36,10 +36,8 @@ namespace UnityEngine
       public bool stopped;
     }
 
-    /// <summary>Active objects of the scene and the kept ones, in creation order.</summary>
-    public static IEnumerable<GameObject> activeObjects => objects.Where(g => g.activeInHierarchy).ToList();
-
-    public static IEnumerable<T> active<T>() => activeObjects.SelectMany(g => g.comps).OfType<T>();
+    /// <summary>Components of type T on the active objects of the scene and the kept ones, in creation order.</summary>
+    public static IEnumerable<T> active<T>() => objects.Where(g => g.activeInHierarchy).ToList().SelectMany(g => g.comps).OfType<T>();
 
     /// <summary>Unity's reset between runs: no objects, time at zero, no quit asked.</summary>
     public static void reset()
