@@ -13,13 +13,6 @@ public class PlayTests
     Run.cmd("wait 0.04");
   }
 
-  static Zombie zombieAt(float z)
-  {
-    GameObject g = Object.Instantiate(RoadManager.instance.roadList[0].GetComponent<Road>().zl[0], new Vector3(0, 0, z), Quaternion.identity);
-    Run.cmd("wait 0.02");
-    return g.GetComponent<Zombie>();
-  }
-
   [Fact]
   public void walkingForwardKillsZombiesAndPicksUpCoins()
   {
@@ -71,7 +64,8 @@ public class PlayTests
   {
     Run.play();
     player.attackEnable = false;
-    Zombie z = zombieAt(30);
+    Zombie z = Run.zombieAhead(30);
+    Run.cmd("wait 0.02");
     z.takeDamage(new Damage { power = 20 }, z.transform.position, Vector3.forward);
     Assert.False(z.dead);
     z.takeDamage(new Damage { power = 40 }, z.transform.position, Vector3.forward);
@@ -79,7 +73,7 @@ public class PlayTests
     Assert.True(z.dead);
     Assert.Equal(1, score);
 
-    zombieAt(3);
+    Run.zombieAhead(3);
     Run.cmd("wait 3");
     Assert.True(player.health < 100);
     Assert.True(UIManager.instance.manHud.imgHP.rectTransform.sizeDelta.x < 300);

@@ -36,4 +36,11 @@ static class Run
   public static bool shows(string name) => Engine.active<Text>().Any(t => t.name == name);
 
   public static T one<T>() => Engine.active<T>().First();
+
+  /// <summary>One of the road's zombies, placed z ahead of the player.</summary>
+  public static Zombie zombieAhead(float z)
+  {
+    GameObject g = Object.Instantiate(RoadManager.instance.roadList[0].GetComponent<Road>().zl[0], PlayerManager.instance.getPlayerPosition() + new Vector3(0, 0, z), Quaternion.identity);
+    return g.GetComponent<Zombie>();
+  }
 }

@@ -5,12 +5,6 @@ public class VehicleTests
 {
   static void playWithCar() => Run.play("curcharac\tsurvivor01", "curvehicle\teastern", "eastern\tyes");
 
-  static Zombie zombieAhead(float z)
-  {
-    GameObject g = Object.Instantiate(RoadManager.instance.roadList[0].GetComponent<Road>().zl[0], PlayerManager.instance.getPlayerPosition() + new Vector3(0, 0, z), Quaternion.identity);
-    return g.GetComponent<Zombie>();
-  }
-
   [Fact]
   public void crashesCostTheCarAndItsEndPutsTheCharacterBackOnFoot()
   {
@@ -26,14 +20,14 @@ public class VehicleTests
     Assert.True(car.transform.position.x < -2);
     car.transform.position = new Vector3(0, 0, car.transform.position.z);
 
-    Zombie z = zombieAhead(6);
+    Zombie z = Run.zombieAhead(6);
     Run.cmd("wait 0.5");
     Assert.True(z.dead);
     Assert.Equal(1, (int)UIManager.instance.commonHud.score);
     Assert.Equal(270, UIManager.instance.carHud.imgHP.rectTransform.sizeDelta.x, 1);
 
     car.health = 5;
-    zombieAhead(6);
+    Run.zombieAhead(6);
     Run.cmd("wait 0.5");
     Assert.Same(p, PlayerManager.instance.curCharacter);
     Assert.True(p.gameObject.activeSelf);
