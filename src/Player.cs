@@ -115,7 +115,7 @@ public class Player : MonoBehaviour {
 
     #region WEAPON CHANGE
     public void changeToPrimary() {
-        if (priWeapon == null) {
+        if (priWeapon == null || curState == State.Dead) {
             return;
         }
         // curWeapon must be set here; a switch to the slot already in use is ignored.
@@ -131,7 +131,7 @@ public class Player : MonoBehaviour {
 
     public void changeToSecondary()
     {
-        if (secWeapon == null)
+        if (secWeapon == null || curState == State.Dead)
         {
             return;
         }

@@ -18,7 +18,11 @@ public class ResultTests
   {
     Run.play("curcharac\tsurvivor01", "bestscore\t2");
     UIManager.instance.commonHud.addScore(5);
-    die();
+    player.getNewWeapon(WeaponType.Rifle);
+    Run.cmd("click PlayerManager.changeToPri", "wait 1.3");
+    player.takeDamage(1000);
+    Run.cmd("click PlayerManager.changeToSec", "wait 2.1");
+    Assert.Equal(Player.State.Dead, player.curState);
     Assert.True(Run.shows("result"));
     Assert.Equal(5, (int)DataManager.instance.getBestScore());
     Assert.Equal(5, LeaderboardManager.scores["LEADERBOARD_ID_PLACEHOLDER"]);
