@@ -27,7 +27,7 @@ namespace UnityEngine
   {
     public void PlayOneShot(AudioClip clip, float volumeScale)
     {
-      if (clip)
+      if (clip && !AudioListener.pause)
         Console.WriteLine("sound: " + clip.name);
     }
   }

@@ -123,8 +123,9 @@ public class PlayTests
     Assert.Equal(at, player.transform.position);
     Run.cmd("click UIManager.gamePlay");
     Assert.Equal(1, Time.timeScale);
-    Run.cmd("click UIManager.goHome");
+    Run.cmd("click UIManager.pause", "click UIManager.goHome");
     Assert.Equal("Character", Engine.sceneName);
+    Assert.False(AudioListener.pause);
   }
 
   [Fact]
