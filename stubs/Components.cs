@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's animation, audio, particles, sprites, UI and scene loading: they
 // keep their state so a run or a test can see it; nothing is drawn or heard, and PlayOneShot
-// prints the clip's name.
+// prints the clip's name unless AudioListener is paused.
 using System;
 using System.Collections.Generic;
 
