@@ -67,7 +67,7 @@ public class CharacterSelect : MonoBehaviour
     {
       if (characters[i].GetComponent<Player>().codename == curChar)
       {
-        GameObject b = (GameObject)Instantiate(characters[i], Vector3.zero, Quaternion.identity);
+        GameObject b = Instantiate(characters[i], Vector3.zero, Quaternion.identity);
         // Display copy for the menu; gravity is off so it stays floating at the origin.
         b.GetComponent<Player>().notPlay = true;
         b.GetComponent<Rigidbody>().useGravity = false;
@@ -84,7 +84,7 @@ public class CharacterSelect : MonoBehaviour
     {
       if (vehicles[i].GetComponent<HoverCarControl>().codeName == curV)
       {
-        GameObject cc = (GameObject)Instantiate(vehicles[i], vehiclePos);
+        GameObject cc = Instantiate(vehicles[i], vehiclePos);
         cc.GetComponent<HoverCarControl>().isIdle = true;
         // The vehicle type is cached in DataManager memory only, so it is set again each time this
         // menu loads.

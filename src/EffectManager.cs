@@ -23,7 +23,7 @@ public class EffectManager : MonoBehaviour
   /// </summary>
   public void Msg3d(Vector3 pos, string msg, float time)
   {
-    GameObject m = (GameObject)Instantiate(msg3d, pos, Quaternion.identity);
+    GameObject m = Instantiate(msg3d, pos, Quaternion.identity);
     m.GetComponent<Text>().text = msg;
     Destroy(m, time);
   }

@@ -404,7 +404,7 @@ public class Player : MonoBehaviour {
                     Vector3 pos = transform.position;
                     // The strike spawns at fixed x 4, height 40, 50 units ahead of the player.
                     pos.x = 4; pos.y = 40; pos.z += 50;
-                    GameObject tempOBJ = (GameObject)Instantiate(WeaponManager.instance.getWeapon(WeaponType.MissileStrike), pos, Quaternion.identity);
+                    GameObject tempOBJ = Instantiate(WeaponManager.instance.getWeapon(WeaponType.MissileStrike), pos, Quaternion.identity);
                     tempOBJ.GetComponent<MissileStrike>().setTarget();
                     Vector3 p3 = transform.position;
                     p3.z += 10;
@@ -423,7 +423,7 @@ public class Player : MonoBehaviour {
                     if (curHelper) {
                         curHelper.bye();
                     }
-                    GameObject tempOBJ2 = (GameObject)Instantiate(WeaponManager.instance.getWeapon(WeaponType.Helper), transform.position, Quaternion.identity);
+                    GameObject tempOBJ2 = Instantiate(WeaponManager.instance.getWeapon(WeaponType.Helper), transform.position, Quaternion.identity);
                     curHelper = tempOBJ2.GetComponent<Helper>();
                     Vector3 p5 = transform.position;
                     p5.z += 10;
@@ -446,7 +446,7 @@ public class Player : MonoBehaviour {
         }
         Vector3 tempPos = transform.position;
         tempPos.y += 1.6f;
-        GameObject tempOBJ = (GameObject)Instantiate(EffectManager.instance.blood2, tempPos, Quaternion.identity);
+        GameObject tempOBJ = Instantiate(EffectManager.instance.blood2, tempPos, Quaternion.identity);
         Destroy(tempOBJ, 1.5f);
         SoundManager.instance.carCrashZom();
         health = health - d;
@@ -477,7 +477,7 @@ public class Player : MonoBehaviour {
         if (type == WeaponType.Bow) {
             tempTran = leftHand;
         }
-        GameObject tempOBJ = (GameObject)Instantiate(WeaponManager.instance.getWeapon(type), tempTran);
+        GameObject tempOBJ = Instantiate(WeaponManager.instance.getWeapon(type), tempTran);
         if (type == WeaponType.Bow)
         {
             tempOBJ.transform.Rotate(0, -90, 0);
@@ -535,7 +535,7 @@ public class Player : MonoBehaviour {
             return;
         }
         Vector3 pos = rightHand.position;
-        GameObject tempOBJ = (GameObject)Instantiate(WeaponManager.instance.getWeapon(WeaponType.Grenade), pos, Quaternion.identity);
+        GameObject tempOBJ = Instantiate(WeaponManager.instance.getWeapon(WeaponType.Grenade), pos, Quaternion.identity);
         // With no target the grenade is aimed 40 units ahead of the player.
         Vector3 tarPos = Vector3.zero;
         if (curTarget)

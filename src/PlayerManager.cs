@@ -53,7 +53,7 @@ public class PlayerManager : MonoBehaviour {
         ObscuredString name = DataManager.instance.getCurSelChar();
         for (int i = 0; i < characters.Length; i++) {
             if (characters[i].codename == name) {
-                oriCharacter = (Player)Instantiate(characters[i], Vector3.zero, Quaternion.identity);
+                oriCharacter = Instantiate(characters[i], Vector3.zero, Quaternion.identity);
                 curCharacter = oriCharacter;
                 curCharacter.readyCharacter();
                 break;
@@ -66,7 +66,7 @@ public class PlayerManager : MonoBehaviour {
             if (vehicles[i].type == type) {
                 Vector3 tempPos = curCharacter.transform.position;
                 tempPos.y += 2;
-                curVehicle = (HoverCarControl)Instantiate(vehicles[i], tempPos, Quaternion.identity);
+                curVehicle = Instantiate(vehicles[i], tempPos, Quaternion.identity);
                 // While driving, curCharacter is null, so character-only calls are skipped and
                 // position comes from the vehicle.
                 curCharacter = null;
@@ -165,7 +165,7 @@ public class PlayerManager : MonoBehaviour {
         if (curCharacter) {
             Vector3 pos = curCharacter.transform.position;
             pos.x = 4; pos.y = 40; pos.z += 50;
-            GameObject tempOBJ = (GameObject)Instantiate(WeaponManager.instance.getWeapon(WeaponType.MissileStrike), pos, Quaternion.identity);
+            GameObject tempOBJ = Instantiate(WeaponManager.instance.getWeapon(WeaponType.MissileStrike), pos, Quaternion.identity);
             tempOBJ.GetComponent<MissileStrike>().setTarget();
             // Rebirth waits 2.4 seconds so the missile strike can clear the area first.
             Invoke("Continue2", 2.4f);

@@ -17,7 +17,7 @@ public class ResultWindow : MonoBehaviour {
         if(UIManager.instance.commonHud.score > DataManager.instance.getBestScore())
         {
             DataManager.instance.setBestScore(UIManager.instance.commonHud.score);
-            LeaderboardManager.ReportScore("LEADERBOARD_ID_PLACEHOLDER", (int)UIManager.instance.commonHud.score);
+            LeaderboardManager.ReportScore("LEADERBOARD_ID_PLACEHOLDER", UIManager.instance.commonHud.score);
         }
 
         // Free-coin offer only when getWatch is false.

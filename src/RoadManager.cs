@@ -60,7 +60,7 @@ public class RoadManager : MonoBehaviour
     Vector3 startPos = new Vector3(0, 0, startZ);
 
     int rn = Random.Range(0, roadList.Length);
-    GameObject r = (GameObject)Instantiate(roadList[rn], startPos, Quaternion.identity);
+    GameObject r = Instantiate(roadList[rn], startPos, Quaternion.identity);
     r.GetComponent<Road>().startPos = startPos;
     r.GetComponent<Road>().endPos = startPos + new Vector3(0, 0, roadLength);
 
@@ -94,7 +94,7 @@ public class RoadManager : MonoBehaviour
       float zPos = genPos.z + (Random.Range(0f, 80f) - 40);
 
       int rn = Random.Range(0, curRoad.zl.Length);
-      GameObject z = (GameObject)Instantiate(curRoad.zl[rn], new Vector3(xPos, 0, zPos), Quaternion.identity);
+      GameObject z = Instantiate(curRoad.zl[rn], new Vector3(xPos, 0, zPos), Quaternion.identity);
       z.GetComponent<Zombie>().setLevel(curLevel);
 
       zomList.Add(z);

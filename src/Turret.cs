@@ -105,13 +105,13 @@ public class Turret : MonoBehaviour {
         }
 
         if (fireEffect) {
-            GameObject tempOBJ = (GameObject)Instantiate(fireEffect, fireEffectPos);
+            GameObject tempOBJ = Instantiate(fireEffect, fireEffectPos);
             Destroy(tempOBJ, 1);
         }
 
         if (bulletShell)
         {
-            GameObject shell = (GameObject)Instantiate(bulletShell, bulletShellPos.position, Quaternion.identity);
+            GameObject shell = Instantiate(bulletShell, bulletShellPos.position, Quaternion.identity);
             // Eject force and torque are fixed world values, so shells fly the same way whatever
             // the turret faces.
             shell.GetComponent<Rigidbody>().AddForce(new Vector3(1, 1, 0) * 100);
@@ -121,7 +121,7 @@ public class Turret : MonoBehaviour {
     }
 
     void createBullet(Vector3 shootDir, float destroyTime) {
-        GameObject tempOBJ = (GameObject)Instantiate(bullet, firePos.position, Quaternion.identity);
+        GameObject tempOBJ = Instantiate(bullet, firePos.position, Quaternion.identity);
         if (rotateToTarget) {
             tempOBJ.transform.localRotation = Quaternion.LookRotation(shootDir);
         }

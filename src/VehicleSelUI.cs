@@ -45,7 +45,7 @@ public class VehicleSelUI : MonoBehaviour
     {
       Destroy(curSel.gameObject);
     }
-    curSel = (HoverCarControl)Instantiate(vehicles[curIndex], vehiclePos);
+    curSel = Instantiate(vehicles[curIndex], vehiclePos);
     curSel.isIdle = true;
 
     textIndex.text = (curIndex + 1) + " / " + vehicles.Length;

@@ -47,7 +47,7 @@ public class Weapon : MonoBehaviour
       shootDir.x = shootDir.x + Random.Range(-spread, spread);
       shootDir.z = shootDir.z + Random.Range(-spread, spread);
     }
-    GameObject tempOBJ = (GameObject)Instantiate(bullet, firePos.position, Quaternion.LookRotation(shootDir));
+    GameObject tempOBJ = Instantiate(bullet, firePos.position, Quaternion.LookRotation(shootDir));
     tempOBJ.GetComponent<Rigidbody>().AddForce(shootDir * 400);
     Destroy(tempOBJ, bulletLife);
     SoundManager.instance.audioFx.PlayOneShot(snd, vol);
