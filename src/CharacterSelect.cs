@@ -16,10 +16,8 @@ public class CharacterSelect : MonoBehaviour
     // Resets pause state that a previous scene may have left set.
     Time.timeScale = 1;
     AudioListener.pause = false;
-    var bs = DataManager.instance.getBestScore();
-    textBS.text = bs.ToString();
-    var coin = DataManager.instance.getCurCoin();
-    textCoin.text = coin.ToString();
+    textBS.text = DataManager.instance.getBestScore().ToString();
+    textCoin.text = DataManager.instance.getCurCoin().ToString();
     createChar();
     createVehicle();
   }

@@ -19,8 +19,7 @@ public class CommonHud : MonoBehaviour
 
     void Update()
     {
-        int tm = PlayerManager.instance.distance;
-        textDistance.text = tm + "m";
+        textDistance.text = PlayerManager.instance.distance + "m";
 
         if (coinIncrease)
         {

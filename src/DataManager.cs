@@ -31,8 +31,7 @@ public class DataManager : MonoBehaviour
 
   public ObscuredInt getCurCoin()
   {
-    ObscuredInt c = ObscuredPrefs.GetInt("mycoin");
-    return c;
+    return ObscuredPrefs.GetInt("mycoin");
   }
 
   public void addCoin(ObscuredInt c)
@@ -45,8 +44,7 @@ public class DataManager : MonoBehaviour
 
   public ObscuredInt getBestScore()
   {
-    ObscuredInt bs = ObscuredPrefs.GetInt("bestscore");
-    return bs;
+    return ObscuredPrefs.GetInt("bestscore");
   }
 
   public void setBestScore(ObscuredInt s)

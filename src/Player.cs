@@ -347,22 +347,21 @@ public class Player : MonoBehaviour {
         }
         else if (coll.tag == "item")
         {
-            Item.ItemType type = coll.GetComponent<Item>().type;
-            Item _item = coll.GetComponent<Item>();
-            switch (type)
+            Item item = coll.GetComponent<Item>();
+            switch (item.type)
             {
                 case Item.ItemType.Coin:
-                    SoundManager.instance.audioFx.PlayOneShot(_item.snd, 0.08f);
+                    SoundManager.instance.audioFx.PlayOneShot(item.snd, 0.08f);
                     DataManager.instance.addCoin(1);
                     UIManager.instance.commonHud.updateCoin();
                     break;
                 case Item.ItemType.Weapon:
-                    WeaponType wType = coll.GetComponent<Item>().weaponType;
+                    WeaponType wType = item.weaponType;
                     if (wType == WeaponType.Grenade)
                     {
                         greCount += 1;
                         UIManager.instance.manHud.setGreCount(greCount);
-                        SoundManager.instance.audioFx.PlayOneShot(_item.snd, 0.1f);
+                        SoundManager.instance.audioFx.PlayOneShot(item.snd, 0.1f);
                         // Grenade pickups destroy the item here and again at the end of the
                         // branch; the second Destroy on the same object is harmless.
                         Destroy(coll.gameObject);
@@ -374,14 +373,13 @@ public class Player : MonoBehaviour {
 
                     Vector3 p0 = transform.position;
                     p0.z += 10;
-                    EffectManager.instance.Msg3d(p0, coll.GetComponent<Item>().itemName, 2);
+                    EffectManager.instance.Msg3d(p0, item.itemName, 2);
                     break;
                 case Item.ItemType.Vehicle:
-                    VehicleType vType = coll.GetComponent<Item>().vehicleType;
-                    PlayerManager.instance.createVehicle(vType);
+                    PlayerManager.instance.createVehicle(item.vehicleType);
                     Vector3 p = transform.position;
                     p.z += 10;
-                    EffectManager.instance.Msg3d(p, coll.GetComponent<Item>().itemName, 2);
+                    EffectManager.instance.Msg3d(p, item.itemName, 2);
                     UIManager.instance.hudOnOff(false, true);
                     getOn();
                     SoundManager.instance.carStart();
@@ -398,24 +396,23 @@ public class Player : MonoBehaviour {
                     UIManager.instance.manHud.setHP(health, healthMax);
                     Vector3 p2 = transform.position;
                     p2.z += 10;
-                    EffectManager.instance.Msg3d(p2, coll.GetComponent<Item>().itemName, 2);
+                    EffectManager.instance.Msg3d(p2, item.itemName, 2);
                     break;
                 case Item.ItemType.Missile:
                     Vector3 pos = transform.position;
                     // The strike spawns at fixed x 4, height 40, 50 units ahead of the player.
                     pos.x = 4; pos.y = 40; pos.z += 50;
-                    GameObject tempOBJ = Instantiate(WeaponManager.instance.getWeapon(WeaponType.MissileStrike), pos, Quaternion.identity);
-                    tempOBJ.GetComponent<MissileStrike>().setTarget();
+                    Instantiate(WeaponManager.instance.getWeapon(WeaponType.MissileStrike), pos, Quaternion.identity).GetComponent<MissileStrike>().setTarget();
                     Vector3 p3 = transform.position;
                     p3.z += 10;
-                    EffectManager.instance.Msg3d(p3, coll.GetComponent<Item>().itemName, 2);
+                    EffectManager.instance.Msg3d(p3, item.itemName, 2);
                     break;
                 case Item.ItemType.Turret:
-                    SoundManager.instance.audioFx.PlayOneShot(_item.snd, 0.25f);
+                    SoundManager.instance.audioFx.PlayOneShot(item.snd, 0.25f);
                     Instantiate(WeaponManager.instance.getWeapon(WeaponType.Turret), transform.position, Quaternion.identity);
                     Vector3 p4 = transform.position;
                     p4.z += 10;
-                    EffectManager.instance.Msg3d(p4, coll.GetComponent<Item>().itemName, 2);
+                    EffectManager.instance.Msg3d(p4, item.itemName, 2);
                     break;
                 case Item.ItemType.Helper:
                     // Only one helper at a time: the old one is dismissed before the new one is
@@ -423,11 +420,10 @@ public class Player : MonoBehaviour {
                     if (curHelper) {
                         curHelper.bye();
                     }
-                    GameObject tempOBJ2 = Instantiate(WeaponManager.instance.getWeapon(WeaponType.Helper), transform.position, Quaternion.identity);
-                    curHelper = tempOBJ2.GetComponent<Helper>();
+                    curHelper = Instantiate(WeaponManager.instance.getWeapon(WeaponType.Helper), transform.position, Quaternion.identity).GetComponent<Helper>();
                     Vector3 p5 = transform.position;
                     p5.z += 10;
-                    EffectManager.instance.Msg3d(p5, coll.GetComponent<Item>().itemName, 2);
+                    EffectManager.instance.Msg3d(p5, item.itemName, 2);
                     break;
             }
             Destroy(coll.gameObject);
@@ -446,8 +442,7 @@ public class Player : MonoBehaviour {
         }
         Vector3 tempPos = transform.position;
         tempPos.y += 1.6f;
-        GameObject tempOBJ = Instantiate(EffectManager.instance.blood2, tempPos, Quaternion.identity);
-        Destroy(tempOBJ, 1.5f);
+        Destroy(Instantiate(EffectManager.instance.blood2, tempPos, Quaternion.identity), 1.5f);
         SoundManager.instance.carCrashZom();
         health = health - d;
         damEf.Blink(0, 0.15f);

@@ -165,8 +165,7 @@ public class PlayerManager : MonoBehaviour {
         if (curCharacter) {
             Vector3 pos = curCharacter.transform.position;
             pos.x = 4; pos.y = 40; pos.z += 50;
-            GameObject tempOBJ = Instantiate(WeaponManager.instance.getWeapon(WeaponType.MissileStrike), pos, Quaternion.identity);
-            tempOBJ.GetComponent<MissileStrike>().setTarget();
+            Instantiate(WeaponManager.instance.getWeapon(WeaponType.MissileStrike), pos, Quaternion.identity).GetComponent<MissileStrike>().setTarget();
             // Rebirth waits 2.4 seconds so the missile strike can clear the area first.
             Invoke("Continue2", 2.4f);
         }

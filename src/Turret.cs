@@ -39,8 +39,7 @@ public class Turret : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        float playerZ = (PlayerManager.instance.getPlayerPosition()).z;
-        float z = playerZ - transform.position.z;
+        float z = PlayerManager.instance.getPlayerPosition().z - transform.position.z;
         // Player has moved 25 units past the turret along z, so it is left behind and destroyed.
         if (z > 25) {
             Destroy(gameObject);return;
@@ -105,8 +104,7 @@ public class Turret : MonoBehaviour {
         }
 
         if (fireEffect) {
-            GameObject tempOBJ = Instantiate(fireEffect, fireEffectPos);
-            Destroy(tempOBJ, 1);
+            Destroy(Instantiate(fireEffect, fireEffectPos), 1);
         }
 
         if (bulletShell)

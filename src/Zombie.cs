@@ -168,8 +168,7 @@ public class Zombie : MonoBehaviour
     }
 
     damEf.Blink(0f, 0.15f);
-    GameObject b = Instantiate(EffectManager.instance.blood2, center.position, Quaternion.identity);
-    Destroy(b, 0.6f);
+    Destroy(Instantiate(EffectManager.instance.blood2, center.position, Quaternion.identity), 0.6f);
 
     health -= d.power;
 
