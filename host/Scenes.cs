@@ -321,7 +321,7 @@ public static class Scenes
     return g;
   }
 
-  static GameObject item(string name, Item.ItemType type, WeaponType weaponType = 0, VehicleType vehicleType = 0)
+  static GameObject item(string name, Item.ItemType type, WeaponType weaponType = 0, VehicleType vehicleType = VehicleType.No)
   {
     GameObject g = obj(name, prefabs);
     g.tag = "item";

@@ -33,7 +33,7 @@ public class Item : MonoBehaviour
       aa.SetFloat("Speed_f", 0);
       aa.SetBool("Shoot_b", false);
       aa.SetBool("FullAuto_b", false);
-      aa.SetInteger("WeaponType_int", 0);
+      aa.SetInteger("WeaponType_int", (int)WeaponAni.None);
       aa.SetInteger("Animation_int", 2);
     }
   }

@@ -172,8 +172,8 @@ public class ManHud : MonoBehaviour {
 
     public void checkCarButton()
     {
-        // Vehicle type 0 means no car button.
-        if (DataManager.instance.getCurSelVehicleType() == 0)
+        // No selected vehicle means no car button.
+        if (DataManager.instance.getCurSelVehicleType() == VehicleType.No)
             buttonCarEnable.SetActive(false);
         else
             buttonCarEnable.SetActive(true);

@@ -62,7 +62,7 @@ public class Player : MonoBehaviour {
         _rigidBody = GetComponent<Rigidbody>();
         mesh = transform.GetChild(0).gameObject;
         damEf = GetComponent<DamageEffect.DamageEffectScript>();
-        ani.SetInteger("WeaponType_int", 0);
+        ani.SetInteger("WeaponType_int", (int)WeaponAni.None);
     }
 	
 	// Update is called once per frame
