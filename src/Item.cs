@@ -29,12 +29,12 @@ public class Item : MonoBehaviour
   {
     if (type == ItemType.Helper)
     {
-      Animator aa = GetComponentInChildren<Animator>();
-      aa.SetFloat("Speed_f", 0);
-      aa.SetBool("Shoot_b", false);
-      aa.SetBool("FullAuto_b", false);
-      aa.SetInteger("WeaponType_int", (int)WeaponAni.None);
-      aa.SetInteger("Animation_int", 2);
+      Animator ani = GetComponentInChildren<Animator>();
+      ani.SetFloat("Speed_f", 0);
+      ani.SetBool("Shoot_b", false);
+      ani.SetBool("FullAuto_b", false);
+      ani.SetInteger("WeaponType_int", (int)WeaponAni.None);
+      ani.SetInteger("Animation_int", 2);
     }
   }
 

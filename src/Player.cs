@@ -89,7 +89,7 @@ public class Player : MonoBehaviour {
         if (curWeapon == null) {
             // Equips the primary only when no weapon exists yet, so calling this twice does not
             // duplicate it.
-            newWeaponQquip(primaryWeaon);
+            newWeaponEquip(primaryWeaon);
         }
     }
 
@@ -459,7 +459,7 @@ public class Player : MonoBehaviour {
     /// Instantiates the weapon into the hand and assigns it to the slot its Weapon component
     /// declares; the other slot's weapon is only hidden, not removed.
     /// </summary>
-    public void newWeaponQquip(WeaponType type) {
+    public void newWeaponEquip(WeaponType type) {
         if (priWeapon) {
             priWeapon.gameObject.SetActive(false);
         }
@@ -516,12 +516,12 @@ public class Player : MonoBehaviour {
             {
                 Destroy(secWeapon.gameObject);
                 secWeapon = null;
-                newWeaponQquip(type);
+                newWeaponEquip(type);
             }
         }
         else
         {
-            newWeaponQquip(type);
+            newWeaponEquip(type);
         }
     }
 

@@ -48,7 +48,7 @@ public class PlayerManager : MonoBehaviour {
         }
     }
 
-    #region CRETE CHARATER/VEHICLE
+    #region CREATE CHARACTER/VEHICLE
     public void createCharacter() {
         ObscuredString name = DataManager.instance.getCurSelChar();
         for (int i = 0; i < characters.Length; i++) {
