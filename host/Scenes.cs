@@ -1,5 +1,5 @@
 // The scenes Unity would load, built as plain objects: the fewest objects, components and
-// inspector values the game's jobs need, with their prefabs under an inactive holder. Art is blank:
+// inspector values the game needs, with their prefabs under an inactive holder. Art is blank:
 // empty sprites and audio clips that carry only a name.
 using System.Linq;
 using System.Reflection;

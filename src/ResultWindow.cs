@@ -54,9 +54,6 @@ public class ResultWindow : MonoBehaviour {
             UIManager.instance.commonHud.updateCoin();            
             PlayerManager.instance.Continue();
         }
-        else
-        {
-        }
     }
 
     public void ContinueByAd()
